@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// Held by CarControlerScript; nothing calls it yet.
+public class highscore_manager : MonoBehaviour {
+}

@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in's state is static: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the example once and drives it with its own commands.</summary>
+public static class Host
+{
+	/// <summary>The level the program starts in, and the level it is in after its first frame.</summary>
+	public static readonly int started, afterFirstFrame;
+
+	static Host()
+	{
+		Example.Start();
+		started = Application.loadedLevel;
+		Engine.Frame();
+		afterFirstFrame = Application.loadedLevel;
+	}
+
+	/// <summary>Clears the prefs, sets the given ones, and loads the scene.</summary>
+	public static void Load(string scene, params (string key, string value)[] prefs)
+	{
+		PlayerPrefs.DeleteAll();
+		foreach (var p in prefs) PlayerPrefs.SetString(p.key, p.value);
+		Example.Do("load " + scene);
+	}
+
+	public static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
+
+	/// <summary>What the commands print.</summary>
+	public static string Run(params string[] lines)
+	{
+		var output = new StringWriter();
+		var console = Console.Out;
+		Console.SetOut(output);
+		try { foreach (var line in lines) Example.Do(line); }
+		finally { Console.SetOut(console); }
+		return output.ToString();
+	}
+}
