@@ -9,13 +9,9 @@ namespace Soomla.Store
 	public class PurchasableVirtualItem
 	{
 		public string ItemId;
-		public PurchasableVirtualItem(string itemId) { ItemId = itemId; }
 	}
 
-	public class VirtualGood : PurchasableVirtualItem
-	{
-		public VirtualGood(string itemId) : base(itemId) { }
-	}
+	public class VirtualGood : PurchasableVirtualItem { }
 
 	public interface IStoreAssets
 	{
@@ -24,17 +20,9 @@ namespace Soomla.Store
 
 	public static class StoreEvents
 	{
-		public static event Action OnSoomlaStoreInitialized, OnBillingSupported, OnBillingNotSupported;
-		public static event Action<PurchasableVirtualItem> OnMarketPurchaseCancelled;
-		public static event Action<string> OnUnexpectedErrorInStore;
-
-		internal static void Initialized()
-		{
-			OnBillingSupported?.Invoke();
-			OnSoomlaStoreInitialized?.Invoke();
-		}
-
-		internal static void Cancelled(PurchasableVirtualItem item) => OnMarketPurchaseCancelled?.Invoke(item);
+		public static Action OnSoomlaStoreInitialized, OnBillingSupported, OnBillingNotSupported;
+		public static Action<PurchasableVirtualItem> OnMarketPurchaseCancelled;
+		public static Action<string> OnUnexpectedErrorInStore;
 	}
 
 	public static class StoreInfo
@@ -47,7 +35,8 @@ namespace Soomla.Store
 		public static void Initialize(IStoreAssets assets)
 		{
 			StoreInfo.Goods = assets.GetGoods().ToList();
-			StoreEvents.Initialized();
+			StoreEvents.OnBillingSupported?.Invoke();
+			StoreEvents.OnSoomlaStoreInitialized?.Invoke();
 		}
 	}
 
@@ -55,12 +44,12 @@ namespace Soomla.Store
 	{
 		static readonly Dictionary<string, int> balances = new Dictionary<string, int>();
 
-		public static int GetItemBalance(string itemId) => balances.TryGetValue(itemId, out var n) ? n : 0;
+		public static int GetItemBalance(string itemId) => balances.GetValueOrDefault(itemId);
 		public static void GiveItem(string itemId, int amount) => balances[itemId] = GetItemBalance(itemId) + amount;
 		public static void TakeItem(string itemId, int amount) => balances[itemId] = Math.Max(0, GetItemBalance(itemId) - amount);
 
 		// The market is not reached: every purchase comes back unpaid.
-		public static void BuyItem(string itemId) => StoreEvents.Cancelled(StoreInfo.Goods.First(g => g.ItemId == itemId));
+		public static void BuyItem(string itemId) => StoreEvents.OnMarketPurchaseCancelled?.Invoke(StoreInfo.Goods.First(g => g.ItemId == itemId));
 	}
 }
 
@@ -68,33 +57,27 @@ namespace Soomla.Profile
 {
 	public enum Provider { FACEBOOK }
 
-	public class UserProfile
-	{
-		public Provider Provider;
-	}
+	public class UserProfile { }
 
 	public static class ProfileEvents
 	{
-		public static event Action OnSoomlaProfileInitialized, OnUserRatingEvent;
-		public static event Action<UserProfile, string> OnLoginFinished;
-		public static event Action<Provider, List<UserProfile>, string> OnGetContactsFinished;
-
-		internal static void Initialized() => OnSoomlaProfileInitialized?.Invoke();
-		internal static void LoggedIn(Provider provider) => OnLoginFinished?.Invoke(new UserProfile { Provider = provider }, "");
+		public static Action OnSoomlaProfileInitialized, OnUserRatingEvent;
+		public static Action<UserProfile, string> OnLoginFinished;
+		public static Action<Provider, List<UserProfile>, string> OnGetContactsFinished;
 	}
 
 	public static class SoomlaProfile
 	{
 		static readonly HashSet<Provider> loggedIn = new HashSet<Provider>();
 
-		public static void Initialize() => ProfileEvents.Initialized();
+		public static void Initialize() => ProfileEvents.OnSoomlaProfileInitialized?.Invoke();
 		public static bool IsLoggedIn(Provider provider) => loggedIn.Contains(provider);
 		public static void Logout(Provider provider) => loggedIn.Remove(provider);
 
 		public static void Login(Provider provider)
 		{
 			loggedIn.Add(provider);
-			ProfileEvents.LoggedIn(provider);
+			ProfileEvents.OnLoginFinished?.Invoke(new UserProfile(), "");
 		}
 
 		public static void UpdateStory(Provider provider, string message, string name, string caption, string description, string link, string pictureUrl)

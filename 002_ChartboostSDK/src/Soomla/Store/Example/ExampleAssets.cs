@@ -8,7 +8,7 @@ namespace Soomla.Store.Example{
 		public const string NO_ADS_ITEM_ID = "no_ads";
 
 		public VirtualGood[] GetGoods(){
-			return new VirtualGood[] { new VirtualGood (NO_ADS_ITEM_ID) };
+			return new VirtualGood[] { new VirtualGood { ItemId = NO_ADS_ITEM_ID } };
 		}
 	}
 }
