@@ -21,11 +21,12 @@ public static class Host
 	}
 
 	/// <summary>Clears the prefs, sets the given ones, and loads the scene.</summary>
-	public static void Load(string scene, params (string key, string value)[] prefs)
+	public static string Load(string scene, params (string key, string value)[] prefs)
 	{
 		PlayerPrefs.DeleteAll();
 		foreach (var p in prefs) PlayerPrefs.SetString(p.key, p.value);
-		Example.Do("load " + scene);
+		Input.touch = null;
+		return Run("load " + scene);
 	}
 
 	public static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();

@@ -184,6 +184,8 @@ public class CarControlerScript : MonoBehaviour
 	
 	public virtual void FixedUpdate() => Controle();
 
+	public virtual void Update() => EngineSound();
+
 	public virtual void Controle()
 	{
 		Touch playertouch = new Touch();
