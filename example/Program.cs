@@ -125,7 +125,7 @@ public static class Example
 
 	static void Show(GameObject o)
 	{
-		Console.WriteLine(o.name + (o.activeSelf ? "" : " (inactive)") + (o.tag == "Untagged" ? "" : " tag " + o.tag));
+		Console.WriteLine(o.name + (o.activeSelf ? "" : " (inactive)"));
 		foreach (var c in o.components)
 			Console.WriteLine("  " + c.GetType().Name + ": " + string.Join(", ", c.GetType().GetFields().Select(f => f.Name + "=" + Format(f.GetValue(c)))));
 	}
@@ -137,7 +137,6 @@ public static class Example
 		Component c => c.gameObject.name,
 		GameObject g => g.name,
 		Array a => "[" + string.Join(", ", a.Cast<object>().Select(Format)) + "]",
-		IFormattable f => f.ToString(null, CultureInfo.InvariantCulture),
-		_ => v.ToString(),
+		_ => Convert.ToString(v, CultureInfo.InvariantCulture),
 	};
 }

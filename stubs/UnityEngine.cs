@@ -80,7 +80,6 @@ namespace UnityEngine
 		public Transform transform => gameObject.transform;
 		public Rigidbody rigidbody => gameObject.GetComponent<Rigidbody>();
 		public AudioSource audio => gameObject.GetComponent<AudioSource>();
-		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 	}
 
 	public class Behaviour : Component
@@ -118,9 +117,7 @@ namespace UnityEngine
 		public Vector3 position;
 		public Vector3 eulerAngles;
 
-		Quaternion rotation => Quaternion.Euler(eulerAngles.x, eulerAngles.y, eulerAngles.z);
-
-		public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
+		public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(Quaternion.Euler(eulerAngles.x, eulerAngles.y, eulerAngles.z)) * direction;
 
 		public void LookAt(Transform target)
 		{
@@ -268,7 +265,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>The host's part: the build settings, level loads and frames, and messages by name.</summary>
+	// The host's part: build settings, level loads, frames and messages.
 	public static class Engine
 	{
 		public static List<GameObject> objects = new List<GameObject>();
@@ -319,8 +316,7 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Calls the component's method of that name, public or private, as the engine does;
-		/// a string argument is converted to the parameter's type. An exception is printed.</summary>
+		// A message by name, public or private; a string argument is converted. Exceptions are printed.
 		public static bool Send(Component c, string method, object arg = null)
 		{
 			MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);

@@ -6,10 +6,10 @@ using Xunit;
 // The engine stand-in's state is static: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Starts the example once and drives it with its own commands.</summary>
+// Starts the example once and drives it with its commands; a load clears the prefs first.
 public static class Host
 {
-	/// <summary>The level the program starts in, and the level it is in after its first frame.</summary>
+	// The level the program starts in, and the one it is in after its first frame.
 	public static readonly int started, afterFirstFrame;
 
 	static Host()
@@ -20,7 +20,6 @@ public static class Host
 		afterFirstFrame = Application.loadedLevel;
 	}
 
-	/// <summary>Clears the prefs, sets the given ones, and loads the scene.</summary>
 	public static string Load(string scene, params (string key, string value)[] prefs)
 	{
 		PlayerPrefs.DeleteAll();
@@ -31,7 +30,7 @@ public static class Host
 
 	public static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 
-	/// <summary>What the commands print.</summary>
+	// What the commands print.
 	public static string Run(params string[] lines)
 	{
 		var output = new StringWriter();

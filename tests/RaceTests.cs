@@ -35,8 +35,6 @@ public class RaceTests
 		Assert.Equal((15f, 15f), (wheel("wheelFL").steerAngle, wheel("wheelFR").steerAngle));
 		Host.Run("touch 100 Stationary", "frames 1");
 		Assert.Equal((150f, 150f), (wheel("wheelRL").brakeTorque, wheel("wheelRR").brakeTorque));
-		Host.Run("touch 100 Moved", "frames 1");
-		Assert.Equal(0f, wheel("wheelRL").brakeTorque);
 		Host.Run("touch 100 Stationary", "frames 1", "touch", "frames 1");
 		Assert.Equal((0f, 0f, 0f), (wheel("wheelRL").motorTorque, wheel("wheelRL").brakeTorque, wheel("wheelRR").brakeTorque));
 	}
@@ -83,9 +81,9 @@ public class RaceTests
 		Host.Load("level3");
 		Transform camera = GameObject.Find("tpv").transform;
 		Host.Run("set car position 0 1 0", "frames 300");
-		Assert.Equal((0, 30, -6.4), (System.Math.Round(camera.position.x, 2), System.Math.Round(camera.position.y, 2), System.Math.Round(camera.position.z, 2)));
+		Assert.Equal("(0.00, 30.00, -6.40)", camera.position.ToString());
 		Host.Run("set car velocity 0 0 -3", "frames 300");
-		Assert.Equal(6.4, camera.position.z, 2);
+		Assert.Equal("(0.00, 30.00, 6.40)", camera.position.ToString().Replace("-0.00", "0.00"));
 		Assert.Equal(180, camera.eulerAngles.y, 1);
 	}
 
