@@ -44,6 +44,7 @@ public class soomla_for_face : MonoBehaviour {
 	}
 	void Start () {
 		app_rated = PlayerPrefs.GetInt ("app_rated");
+		add_gears = PlayerPrefs.GetInt ("add_gears");
 		ads_removed = PlayerPrefs.GetInt ("ads_removed");
 		no_of_times_sharedfb = PlayerPrefs.GetInt ("no_of_times_sharedfb");
 		no_of_times_sharedfb_highscore = PlayerPrefs.GetInt ("no_of_times_sharedfb_highscore");
@@ -87,10 +88,10 @@ public class soomla_for_face : MonoBehaviour {
 		//add gear
 
 		Debug.Log ("you have rated the app "+PlayerPrefs.GetInt ("app_rated"));
-		// The gear is granted only while the loaded "app_rated" is 0. The store page opens either
-		// way.
+		// The gear is granted only while "app_rated" is 0. The store page opens either way.
 		if (app_rated==0) {
 			add_gears++;
+			app_rated = 1;
 			PlayerPrefs.SetInt ("app_rated",1);
 			PlayerPrefs.SetInt ("add_gears",add_gears);
 			if (should_show_gear_or_not_levelno==12) {
@@ -127,6 +128,7 @@ public class soomla_for_face : MonoBehaviour {
 				if(no_of_times_sharedfb==2){
 					PlayerPrefs.SetInt ("fb_share",1);
 				}
+				PlayerPrefs.SetInt ("no_of_times_sharedfb",no_of_times_sharedfb);
 				PlayerPrefs.SetInt ("add_gears",add_gears);
 				if (should_show_gear_or_not_levelno==12) {
 					no_of_gears_text.text =PlayerPrefs.GetInt ("add_gears").ToString ();
