@@ -49,7 +49,11 @@ namespace Soomla.Store
 		public static void TakeItem(string itemId, int amount) => balances[itemId] = Math.Max(0, GetItemBalance(itemId) - amount);
 
 		// The market is not reached: every purchase comes back unpaid.
-		public static void BuyItem(string itemId) => StoreEvents.OnMarketPurchaseCancelled?.Invoke(StoreInfo.Goods.First(g => g.ItemId == itemId));
+		public static void BuyItem(string itemId)
+		{
+			Console.WriteLine("Billing: " + itemId + " unpaid, purchase cancelled");
+			StoreEvents.OnMarketPurchaseCancelled?.Invoke(StoreInfo.Goods.First(g => g.ItemId == itemId));
+		}
 	}
 }
 
