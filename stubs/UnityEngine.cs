@@ -54,12 +54,8 @@ namespace UnityEngine
 			if (value && !activeSelf)
 			{
 				activeSelf = true;
-				foreach (var c in components.ToArray())
-				{
-					if (!c.awake) Engine.Send(c, "Awake");
-					c.awake = true;
-					Engine.Send(c, "OnEnable");
-				}
+				Engine.Each(components.ToArray(), "Awake");
+				Engine.Each(components.ToArray(), "OnEnable");
 			}
 			activeSelf = value;
 		}
@@ -305,7 +301,7 @@ namespace UnityEngine
 		static Component[] Live() => objects.Where(o => o.activeSelf).SelectMany(o => o.components).ToArray();
 
 		// Awake and Start reach each component once; the others every time.
-		static void Each(IEnumerable<Component> components, string message)
+		internal static void Each(IEnumerable<Component> components, string message)
 		{
 			foreach (var c in components.Where(c => c.gameObject.components.Contains(c)))
 			{
