@@ -291,7 +291,7 @@ namespace UnityEngine
 			int first = objects.Count;
 			Application.loadedLevel = scenes.FindIndex(s => s.name == name);
 			scenes[Application.loadedLevel].build();
-			var fresh = Live().Where(c => objects.IndexOf(c.gameObject) >= first).ToArray();
+			var fresh = objects.Skip(first).Where(o => o.activeSelf).SelectMany(o => o.components).ToArray();
 			Each(fresh, "Awake");
 			Each(fresh, "OnEnable");
 			foreach (var c in Live()) Send(c, "OnLevelWasLoaded", Application.loadedLevel);
