@@ -61,6 +61,8 @@ public class RaceTests
 		Host.Load("level3");
 		Host.Run("tap car change_to_reverse", "touch 1000 Stationary", "frames 1");
 		Assert.Equal(-30f, wheel("wheelRL").motorTorque);
+		Host.Run("set wheelRL rpm -300", "frames 1");
+		Assert.Equal(0f, wheel("wheelRL").motorTorque);
 		Host.Run("tap car change_to_reverse");
 		Assert.Equal(1, car.rev_forward);
 	}
@@ -116,5 +118,6 @@ public class RaceTests
 		Assert.Equal(1.5f, car.audio.pitch, 2);
 		Host.Run("set wheelRL rpm 0", "frames 1");
 		Assert.Equal(1f, car.audio.pitch);
+		Assert.Empty(Host.Run("set wheelRL rpm 1200", "frames 1"));
 	}
 }

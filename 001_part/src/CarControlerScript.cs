@@ -204,8 +204,8 @@ public class CarControlerScript : MonoBehaviour
 			playertouch = Input.GetTouch(0);
 			if (!(playertouch.position.x <= height * 2))
 			{
-				// Torque is only set for a Stationary touch. A Began or Moved touch below top
-				// speed leaves the previous motor torque in place.
+				// Torque is only set for a Stationary touch, and cut past top speed or the reverse
+				// limit. A Began or Moved touch between them leaves the previous motor torque in place.
 				if (!(currentSpeed >= topSpeed) && playertouch.phase == TouchPhase.Stationary && !(currentSpeed <= -maxReverse_speed))
 				{
 					wheelRR.brakeTorque = 0;
@@ -213,7 +213,7 @@ public class CarControlerScript : MonoBehaviour
 					wheelRR.motorTorque = rev_forward * maxTorque;
 					wheelRL.motorTorque = rev_forward * maxTorque;
 				}
-				else if(!(currentSpeed <= topSpeed))
+				else if(!(currentSpeed <= topSpeed) || currentSpeed <= -maxReverse_speed)
 				{
 					wheelRR.motorTorque = 0;
 					wheelRL.motorTorque = 0;
@@ -287,6 +287,10 @@ public class CarControlerScript : MonoBehaviour
 			{
 				break;
 			}
+		}
+		if (i == Extensions.get_length(gearRatio))
+		{
+			return;
 		}
 		float StartGear = 0;
 		float EndGear = 0;
