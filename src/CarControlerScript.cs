@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using UnityScript.Lang;
-using Boo.Lang;
 
 [System.Serializable]
 public class highscore_list_on_levels : MonoBehaviour
@@ -281,14 +279,14 @@ public class CarControlerScript : MonoBehaviour
 	public virtual void EngineSound()
 	{
 		var i = 0;
-		for (; i < Extensions.get_length(gearRatio); i++)
+		for (; i < gearRatio.Length; i++)
 		{
 			if (!(gearRatio[i] <= currentSpeed))
 			{
 				break;
 			}
 		}
-		if (i == Extensions.get_length(gearRatio))
+		if (i == gearRatio.Length)
 		{
 			return;
 		}
