@@ -87,16 +87,15 @@ public class CameraScript : MonoBehaviour
 		{
 			rotationVector.y = car.eulerAngles.y;
 		}
-		float acc = car.rigidbody.velocity.magnitude;
 	}
 	
 	public virtual void fps_modification()
 	{
 		transform.position = car.position;
 		transform.position = transform.position - currentRotation * Vector3.forward * distance;
-		Vector3 position3 = transform.position;
-		float y = position3.y = myHeight;
-		Vector3 vector3 = transform.position = position3;
+		Vector3 position = transform.position;
+		position.y = myHeight;
+		transform.position = position;
 		transform.LookAt(car);
 	}
 }
@@ -171,10 +170,10 @@ public class CarControlerScript : MonoBehaviour
 		// 0 ends the race at half_lap. Otherwise the start trigger, disabled above, is armed at
 		// half_lap and ends the race.
 		full_lap_mode = PlayerPrefs.GetInt("setto_1way");
-		Vector3 temp1 = rigidbody.centerOfMass;
+		Vector3 center_of_mass = rigidbody.centerOfMass;
 		// Only y is replaced. The struct is copied, edited and assigned back.
-		float y = temp1.y = center_mass;
-		Vector3 vector = rigidbody.centerOfMass = temp1;
+		center_of_mass.y = center_mass;
+		rigidbody.centerOfMass = center_of_mass;
 		fps_view.enabled = true;
 		return_back_notification.SetActive(false);
 		return_back_note_bool = false;
@@ -189,18 +188,17 @@ public class CarControlerScript : MonoBehaviour
 		Touch playertouch = new Touch();
 		// One third of the screen width. Touches past two thirds drive the car, and touches up to
 		// one third brake.
-		var height = (Screen.width / 3);
+		var third_of_width = Screen.width / 3;
 		// Wheel circumference times rpm gives metres per minute, so ×60/1000 yields km/h. Radius
 		// 0.4 at 500 rpm: 2.513 × 500 × 60 / 1000 ≈ 75.4, rounded to 75. Negative rpm gives
 		// negative speed.
 		currentSpeed = ((((2 * Mathf.PI) * wheelRL.radius) * wheelRL.rpm) * 60) / 1000;
 		currentSpeed = Mathf.Round(currentSpeed);
-		currentSpeed = Mathf.Round(currentSpeed);
 		// Only the first touch is read.
 		if (Input.touchCount > 0)
 		{
 			playertouch = Input.GetTouch(0);
-			if (!(playertouch.position.x <= height * 2))
+			if (!(playertouch.position.x <= third_of_width * 2))
 			{
 				// Torque is only set for a Stationary touch, and cut past top speed or the reverse
 				// limit. A Began or Moved touch between them leaves the previous motor torque in place.
@@ -219,7 +217,7 @@ public class CarControlerScript : MonoBehaviour
 			}
 			// Braking needs a stationary touch in the left third. Any other touch clears the brake
 			// each step, and the middle third neither drives nor brakes.
-			if (!(playertouch.position.x < 0) && !(playertouch.position.x > height) && playertouch.phase == TouchPhase.Stationary)
+			if (!(playertouch.position.x < 0) && !(playertouch.position.x > third_of_width) && playertouch.phase == TouchPhase.Stationary)
 			{
 				wheelRR.brakeTorque = decellerationSpeed;
 				wheelRL.brakeTorque = decellerationSpeed;
