@@ -29,13 +29,13 @@ public class soomla_for_face : MonoBehaviour {
 		ads_removed = PlayerPrefs.GetInt ("ads_removed");
 	}
 
-	void OnLevelWasLoaded(int x)
+	void OnLevelWasLoaded(int level)
 	{
-		should_show_gear_or_not_levelno = x;
+		should_show_gear_or_not_levelno = level;
 		if(ads_removed==0){
 			// The interstitial shows only on level index 12, and never once "ads_removed" is
 			// nonzero.
-			if(x==12)
+			if(level==12)
 			{
 				add_caller.showInter();
 			}
@@ -65,7 +65,7 @@ public class soomla_for_face : MonoBehaviour {
 		};
 
 		
-		ProfileEvents.OnLoginFinished += (UserProfile, payload) => {
+		ProfileEvents.OnLoginFinished += (userProfile, payload) => {
 			
 		};
 
